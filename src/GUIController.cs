@@ -143,11 +143,9 @@ public class GUIController : MonoBehaviour {
 	private void PauseMenuKeyEvent(ScreenController sc, string ctrl){
 		switch(ctrl){
 		case "menu":
-			GoToMenu(m_MainMenu);
-			// CancelGame calls GUIController.GameOver, which hides the main menu shown just above.
-			// It then reaches GUIController.EndGame and lands on the game over menu, so the last
-			// screen shown is game over, not the main menu.
+			// CancelGame ends on the game over menu, so the main menu is shown after it.
 			GameController.CancelGame();
+			GoToMenu(m_MainMenu);
 			break;
 		}
 	}
@@ -285,8 +283,8 @@ public class GUIController : MonoBehaviour {
 			bc.m_TextController.textIndex = MusicController.MusicOn ? 1 : 0;
 			break;
 		case "menu":
-			GoToMenu(m_MainMenu);
 			GameController.CancelGame();
+			GoToMenu(m_MainMenu);
 			break;
 		case "resume":
 			GoToMenu(m_GameMenu);

@@ -161,9 +161,8 @@ public class TrackController : MonoBehaviour
 		if (m_LoopDirection == 1)
 			loopMult = -1.0f;
 
-		// Random.Range with ints excludes the upper bound, so the step is -1, 0 or +1 and the
-		// offset drifts outward more often than back.
-		m_RadGenPosition += Random.Range (-1, 3);
+		// Random.Range with ints excludes the upper bound, so the step is -1, 0 or +1.
+		m_RadGenPosition += Random.Range (-1, 2);
 		// limit the road range
 		if (m_RadGenPosition < -4)
 			m_RadGenPosition = -4;
