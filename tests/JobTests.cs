@@ -42,7 +42,7 @@ public class JobTests : GameTest
 		GameScene.Build();
 		StartRun("hard");
 		Input.acceleration = new Vector3(-1, 0, 0);
-		Mesh front = Segment(0), back = Segment(12);
+		Mesh front = Segment(4), back = Segment(16);
 		Vector3[] frontStart = front.vertices, backStart = back.vertices;
 		HashSet<float> rightLane = new HashSet<float>(), leftLane = new HashSet<float>();
 
