@@ -27,12 +27,6 @@ public abstract class GameTest : System.IDisposable
 		File.Delete(m_Prefs);
 	}
 
-	protected static void Restart()
-	{
-		Host.Reset();
-		GameScene.Build();
-	}
-
 	protected static void StartRun(string difficulty)
 	{
 		GameScene.Tap("start");

@@ -237,6 +237,7 @@ namespace UnityEngine
 			copy.transform.gameObject = copy;
 			copy.transform.localPosition = transform.localPosition;
 			copy.transform.rotation = transform.rotation;
+			copy.m_Components.Add(copy.transform);
 			copies[this] = copy;
 			copies[transform] = copy.transform;
 			foreach (Component c in m_Components)
@@ -249,7 +250,6 @@ namespace UnityEngine
 					copies[c] = cc;
 				}
 			}
-			copy.m_Components.Insert(0, copy.transform);
 			foreach (Transform child in transform.Children())
 			{
 				GameObject cg = child.gameObject.Copy(copies);
