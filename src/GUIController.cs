@@ -143,7 +143,6 @@ public class GUIController : MonoBehaviour {
 	private void PauseMenuKeyEvent(ScreenController sc, string ctrl){
 		switch(ctrl){
 		case "menu":
-			// CancelGame ends on the game over menu, so the main menu is shown after it.
 			GameController.CancelGame();
 			GoToMenu(m_MainMenu);
 			break;
