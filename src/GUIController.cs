@@ -345,7 +345,6 @@ public class GUIController : MonoBehaviour {
 			tc.textIndex = MusicController.MusicOn ? 1 : 0;
 			break;
 		}
-		return;
 	}
 
 	public void GetPauseMenuControlText(TextController tc){
@@ -357,7 +356,6 @@ public class GUIController : MonoBehaviour {
 			tc.textIndex = MusicController.MusicOn ? 1 : 0;
 			break;
 		}
-		return;
 	}
 
 	public void GetGameMenuControlText(TextController tc){
