@@ -14,20 +14,14 @@ public static class SystemTime
 		//геттер
 		get 
         {
-            double ticksInBillionSeconds;
-            long ticks;
-            double dTicks;
             //получаем кол-во тиков
-
-            ticks = System.DateTime.Now.Ticks;
+            long ticks = System.DateTime.Now.Ticks;
 
             //делим кол-во тиков на количество тиков в секунде (получаем кол-во секунд)
-            dTicks = ticks; // 10 миллионов тиков в секунде
+            // 10 миллионов тиков в секунде
             // A tick is 100 ns, so 10,000,000 ticks give 1.0 second. The result counts seconds of
             // local time since the start of year 1.
-            ticksInBillionSeconds = dTicks * 0.0000001; // 0.0000001 секунды в тике
-
-            return ticksInBillionSeconds; // возвращаем кол-во прошедших секунд
+            return ticks * 0.0000001; // 0.0000001 секунды в тике, возвращаем кол-во прошедших секунд
 		}
 	}
     // время с начала запуска программы
