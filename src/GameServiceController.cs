@@ -2,8 +2,7 @@ using UnityEngine;
 
 public class GameServiceController : MonoBehaviour {
 	/// <summary>
-	/// Leaderboard IDs indexed by difficulty 0..2. Only the Android array is used in the code
-	/// shown.
+	/// Leaderboard IDs indexed by difficulty 0..2. Only the Android array is used.
 	/// </summary>
 	public string[] m_iOSLeaderboards;
 	public string[] m_AndroidLeaderboards;
