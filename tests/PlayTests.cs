@@ -4,9 +4,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job, driven as a player does: taps, the back key, the tilt and time.
+/// Each part of the game, played as a player does: taps, the back key, the tilt and time.
 /// </summary>
-public class JobTests : GameTest
+public class PlayTests : GameTest
 {
 	[Fact]
 	public void StartShowsMainMenuWithMusicBannerAndSilentSignIn()
