@@ -55,7 +55,7 @@ public class StoreController : MonoBehaviour
 
 	private void _RestorePurchases()
 	{
-		foreach (string productId in Billing.GetOwned())
+		if (Billing.GetOwned().Length > 0)
 		{
 			AppController.PurchaseSuccess();
 		}
